@@ -102,7 +102,7 @@ public static class Scenes
         foreach (var prefab in new[] { enemy, enemy1, slime }) Engine.MakePrefab(prefab);
 
         var spawn = Make("Spawner", Vector3.zero).AddComponent<Spawn>();
-        spawn.NeutralNumber = 6;
+        spawn.NeutralNumber = 10;
         spawn.Enemies = new[] { enemy, enemy1, slime };
 
         var zoom = MainCamera(new Vector3(12.82f, 25.2f, -8.6f)).AddComponent<CameraZoom>();
