@@ -10,7 +10,7 @@ public class Bullet : MonoBehaviour
     public float BulletDamage;
     public float BulletLife;
     public int PlayerNumber;
-    bool BuletType;
+    bool ShotType;
     public int Player;
     public void Start()
     {
@@ -19,11 +19,11 @@ public class Bullet : MonoBehaviour
         // kind is read here rather than in Awake.
         if(gameObject.tag == "KillBullet")
         {
-            BuletType = false;
+            ShotType = false;
         }
         else if (gameObject.tag == "InfBullet")
         {
-            BuletType = true;
+            ShotType = true;
         }
     }
 
@@ -38,7 +38,7 @@ public class Bullet : MonoBehaviour
         if (other.tag == "Neutral" || other.tag == "Red" || other.tag == "Blue")
         {
             // Always passes 1 as damage, whatever BulletDamage holds.
-            other.GetComponent<Hp_System>().InfectedHp(1, PlayerNumber, BuletType);
+            other.GetComponent<Hp_System>().InfectedHp(1, PlayerNumber, ShotType);
             Destroy(gameObject);
         }
     }
