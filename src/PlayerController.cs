@@ -36,8 +36,7 @@ public class PlayerController : MonoBehaviour
             if (Input.GetAxis("LeftTrigger1") < 0)
             {
                 GameObject ThisBullet = Instantiate(Bullet, this.gameObject.transform.position, transform.rotation);
-                Renderer Mirarender = ThisBullet.GetComponent<Renderer>();
-                Mirarender.material.SetColor("_Color", new Color32(219, 56, 56, 255));
+                ThisBullet.GetComponent<Renderer>().material.SetColor("_Color", new Color32(219, 56, 56, 255));
                 // Tag and PlayerNumber are set before the bullet's Start runs, which is where
                 // Bullet reads the tag.
                 ThisBullet.tag = "InfBullet";
@@ -48,8 +47,7 @@ public class PlayerController : MonoBehaviour
             if (Input.GetAxis("LeftTrigger1") > 0)
             {
                 GameObject ThisBullet = Instantiate(Bullet, this.gameObject.transform.position, transform.rotation);
-                Renderer Mirarender = ThisBullet.GetComponent<Renderer>();
-                Mirarender.material.SetColor("_Color", new Color32(82, 203, 83, 255));
+                ThisBullet.GetComponent<Renderer>().material.SetColor("_Color", new Color32(82, 203, 83, 255));
                 ThisBullet.tag = "KillBullet";
                 ThisBullet.GetComponent<Bullet>().PlayerNumber = 1;
                 cont1 = 0;
@@ -62,8 +60,7 @@ public class PlayerController : MonoBehaviour
             if (Input.GetAxis("LeftTrigger2") < 0)
             {
                 GameObject ThisBullet = Instantiate(Bullet, this.gameObject.transform.position, transform.rotation);
-                Renderer Mirarender = ThisBullet.GetComponent<Renderer>();
-                Mirarender.material.SetColor("_Color", new Color32(56, 78, 219, 255));
+                ThisBullet.GetComponent<Renderer>().material.SetColor("_Color", new Color32(56, 78, 219, 255));
                 ThisBullet.tag = "InfBullet";
                 ThisBullet.GetComponent<Bullet>().PlayerNumber = 2;
                 cont2 = 0;
@@ -72,8 +69,7 @@ public class PlayerController : MonoBehaviour
             if (Input.GetAxis("LeftTrigger2") > 0)
             {
                 GameObject ThisBullet = Instantiate(Bullet, this.gameObject.transform.position, transform.rotation);
-                Renderer Mirarender = ThisBullet.GetComponent<Renderer>();
-                Mirarender.material.SetColor("_Color", new Color32(82, 203, 83, 255));
+                ThisBullet.GetComponent<Renderer>().material.SetColor("_Color", new Color32(82, 203, 83, 255));
                 ThisBullet.tag = "KillBullet";
                 ThisBullet.GetComponent<Bullet>().PlayerNumber = 2;
                 cont2 = 0;
