@@ -123,8 +123,8 @@ public class Hp_System : MonoBehaviour
                     NewPos.y = 1.5f;
 
                     transform.position = Vector3.MoveTowards(transform.position, NewPos, Time.deltaTime * Speed);
-                    var Target_Angle = NewPos - transform.position;
-                    var Rotation = Quaternion.LookRotation(Target_Angle);
+                    var TargetDir = NewPos - transform.position;
+                    var Rotation = Quaternion.LookRotation(TargetDir);
                     transform.rotation = Quaternion.Slerp(transform.rotation, Rotation, Time.deltaTime * 8f);
 
                     if (MovementTime <= 0)
@@ -140,10 +140,10 @@ public class Hp_System : MonoBehaviour
                 if(gameObject.tag == "Blue")
                 {
                     NewPos.y = transform.position.y;
-                    Vector3 NewPos1 = new Vector3(EnemyObjetive.transform.position.x, 1.5f, EnemyObjetive.transform.position.z);
-                    transform.position = Vector3.MoveTowards(transform.position, NewPos1, Speed * Time.deltaTime);
-                    Vector3 NewPos2 = new Vector3(EnemyObjetive.transform.position.x, transform.position.y, EnemyObjetive.transform.position.z);
-                    transform.LookAt(NewPos2);
+                    Vector3 ChasePos = new Vector3(EnemyObjetive.transform.position.x, 1.5f, EnemyObjetive.transform.position.z);
+                    transform.position = Vector3.MoveTowards(transform.position, ChasePos, Speed * Time.deltaTime);
+                    Vector3 LookPos = new Vector3(EnemyObjetive.transform.position.x, transform.position.y, EnemyObjetive.transform.position.z);
+                    transform.LookAt(LookPos);
 
                     if (gameObject.name.Contains("Enemy 2"))
                     {
@@ -164,10 +164,10 @@ public class Hp_System : MonoBehaviour
 
                 else if (gameObject.tag == "Red")
                 {
-                    Vector3 NewPos1 = new Vector3(EnemyObjetive2.transform.position.x, 1.5f, EnemyObjetive2.transform.position.z);
-                    transform.position = Vector3.MoveTowards(transform.position, NewPos1, Speed * Time.deltaTime);
-                    Vector3 NewPos2 = new Vector3(EnemyObjetive2.transform.position.x, transform.position.y, EnemyObjetive2.transform.position.z);
-                    transform.LookAt(NewPos2);
+                    Vector3 ChasePos = new Vector3(EnemyObjetive2.transform.position.x, 1.5f, EnemyObjetive2.transform.position.z);
+                    transform.position = Vector3.MoveTowards(transform.position, ChasePos, Speed * Time.deltaTime);
+                    Vector3 LookPos = new Vector3(EnemyObjetive2.transform.position.x, transform.position.y, EnemyObjetive2.transform.position.z);
+                    transform.LookAt(LookPos);
                     
 
                     if (gameObject.name.Contains("Enemy 2"))
@@ -200,8 +200,8 @@ public class Hp_System : MonoBehaviour
         NewPos.y = 0.5f;
 
         transform.position = Vector3.MoveTowards(transform.position, NewPos, Time.deltaTime * Speed);
-        var Target_Angle = NewPos - transform.position;
-        var Rotation = Quaternion.LookRotation(Target_Angle);
+        var TargetDir = NewPos - transform.position;
+        var Rotation = Quaternion.LookRotation(TargetDir);
         transform.rotation = Quaternion.Slerp(transform.rotation, Rotation, Time.deltaTime * 8f);
 
         if (MovementTime <= 0)
@@ -293,8 +293,7 @@ public class Hp_System : MonoBehaviour
             {
                 if (IsSlime == true)
                 {
-                    var TagCheck = gameObject.tag;
-                    gameObject.GetComponent<Slime>().SpawnSlimers(TagCheck);
+                    gameObject.GetComponent<Slime>().SpawnSlimers(gameObject.tag);
                 }
                 Destroy(gameObject); 
             } //Cuando éste llegue a muerto, ya sea porque acabe su barra de vida o porque fue dañado por projectiles, el enemigo morirá y desaparecerá del mapa.
