@@ -10,7 +10,7 @@ public class Slime : MonoBehaviour
 
     public GameObject SlimeTake;
 
-    int mi;
+    int SplitCount;
     void Start()
     {
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
@@ -30,18 +30,18 @@ public class Slime : MonoBehaviour
         }
     }
 
-    public void SpawnSlimers(string time)
+    public void SpawnSlimers(string tag)
     {
-        // mi ensures the split happens at most once.
-        if (transform.localScale.x >= 1 && mi == 0)
+        // SplitCount ensures the split happens at most once.
+        if (transform.localScale.x >= 1 && SplitCount == 0)
         {
-            mi++;
+            SplitCount++;
             for (int i = 0; i < PointsSpans.Count; i++)
             {
                 // Copies inherit this script and Hp_System; they take the parent's tag and start
                 // at 0.5 scale with 5 HpInfected.
                 GameObject Slimer = Instantiate(gameObject, PointsSpans[i].transform.position, this.transform.rotation);
-                Slimer.tag = time;
+                Slimer.tag = tag;
                 Slimer.GetComponent<Hp_System>().HpInfected = 5;
                 Slimer.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             }
