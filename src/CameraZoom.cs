@@ -17,14 +17,14 @@ public class CameraZoom : MonoBehaviour
         // Midpoint of the two players on the ground plane, keeping the camera's current height.
         Vector3 pos = new Vector3((Player1.transform.position.x + Player2.transform.position.x) / 2, transform.position.y, (Player1.transform.position.z + Player2.transform.position.z) / 2);
 
-        float A = Vector3.Distance(Player1.transform.position, Player2.transform.position); //Obtenemos la distancia entre los 2 jugadores
+        float Distance = Vector3.Distance(Player1.transform.position, Player2.transform.position); //Obtenemos la distancia entre los 2 jugadores
 
-        print(A);
-        if (A < 43)
+        print(Distance);
+        if (Distance < 43)
         {
             // Field of view scales linearly with distance: 43 units gives 60 degrees, 21.5 gives
             // 30.
-            calculated = 60*A/43;
+            calculated = 60*Distance/43;
 
 
             print("1");
@@ -35,13 +35,13 @@ public class CameraZoom : MonoBehaviour
             gameObject.transform.LookAt(new Vector3((Player1.transform.position.x + Player2.transform.position.x) / 2, (Player1.transform.position.y + Player2.transform.position.y) / 2, (Player1.transform.position.z + Player2.transform.position.z) / 2));
             // Below 25 units the view only narrows while it is still above 35 degrees, so it stops
             // shrinking around there.
-            if (gameObject.GetComponent<Camera>().fieldOfView > 35 || A > 25)
+            if (gameObject.GetComponent<Camera>().fieldOfView > 35 || Distance > 25)
             {
                 gameObject.GetComponent<Camera>().fieldOfView = calculated;
             }
         }
 
-        else if (A >= 43)
+        else if (Distance >= 43)
         {
             print("2");
             // At 43 units or more the camera eases back to a fixed wide shot of the arena.

@@ -23,16 +23,16 @@ public class Spawn : MonoBehaviour
     {
         Timer += Time.deltaTime;
         // Interval is drawn anew each frame, so spawns land roughly every 3 to 5 seconds.
-        float RandomSpawn = Random.Range(3f, 5f);
+        float SpawnInterval = Random.Range(3f, 5f);
         Neutrals = GameObject.FindGameObjectsWithTag("Neutral");
 
         if(Neutrals.Length < NeutralNumber)
         {
             // With fewer neutrals than NeutralNumber the interval shortens by a second, to 2 to 4.
-            RandomSpawn--;
+            SpawnInterval--;
         }
 
-        if (Timer > RandomSpawn)
+        if (Timer > SpawnInterval)
         {
             Vector3 Pos = new Vector3(Random.Range(-5, 31), 0.5f, Random.Range(-5, 24));
             Instantiate(Enemies[Random.Range(0, Enemies.Length)], Pos, transform.rotation);
