@@ -33,6 +33,7 @@ public class CameraZoom : MonoBehaviour
 
             gameObject.transform.position = Vector3.Lerp(transform.position, pos, 4f * Time.deltaTime);
             gameObject.transform.LookAt(new Vector3((Player1.transform.position.x + Player2.transform.position.x) / 2, (Player1.transform.position.y + Player2.transform.position.y) / 2, (Player1.transform.position.z + Player2.transform.position.z) / 2));
+            transform.rotation = Quaternion.Euler(60, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
             // Below 25 units the view only narrows while it is still above 35 degrees, so it stops
             // shrinking around there.
             if (gameObject.GetComponent<Camera>().fieldOfView > 35 || Distance > 25)
@@ -49,8 +50,5 @@ public class CameraZoom : MonoBehaviour
             transform.rotation = Quaternion.Euler(new Vector3(61.83f, 0, 0));
             gameObject.GetComponent<Camera>().fieldOfView = 60;
         }
-        // Euler takes degrees but rotation.y and z are quaternion components, so this effectively
-        // leaves only the 60 degree pitch.
-        transform.rotation = Quaternion.Euler(60, transform.rotation.y, transform.rotation.z);
     }
 }

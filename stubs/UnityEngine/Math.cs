@@ -68,6 +68,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
+        /// <summary>The degrees that Euler turns back into this rotation.</summary>
+        public Vector3 eulerAngles => new Vector3(
+            MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) * 180 / MathF.PI,
+            MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * 180 / MathF.PI,
+            MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * 180 / MathF.PI);
+
         static Quaternion Axis(float degrees, float ax, float ay, float az)
         {
             float half = degrees * MathF.PI / 360, s = MathF.Sin(half);
