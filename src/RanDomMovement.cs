@@ -12,6 +12,7 @@ public class RanDomMovement : MonoBehaviour
     void Start()
     {
         MovementTime = Random.Range(1f, 5f);
+        MovementDir();
     }
 
     // Update is called once per frame

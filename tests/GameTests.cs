@@ -293,6 +293,8 @@ public class GameTests
         Load(0);
         var mover = GameObject.Find("Background").GetComponent<RanDomMovement>();
         mover.Speed = 1000;
+        Engine.Step();
+        Assert.NotEqual(Vector3.zero, mover.transform.position);
         var hops = new List<float>();
         for (int frame = 0; frame < 500; frame++)
         {
